@@ -5,7 +5,7 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using nginxService.Const;
 using phpEnvCore.Library;
-using phpEnvCore.Model;
+using phpEnvCore.Data.Entity;
 
 namespace nginxService;
 
