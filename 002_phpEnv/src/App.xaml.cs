@@ -28,6 +28,7 @@ namespace phpEnv
         private const uint WS_EX_APPWINDOW = 0x40000;
         private const uint WM_SHOWWINDOW = 0x0018;
         private const int SW_PARENTOPENING = 3;
+        private const int SW_SHOWNORMAL = 1;
         [System.Runtime.InteropServices.DllImport("User32.dll")]
         private static extern bool SetForegroundWindow(IntPtr hWnd);
         [System.Runtime.InteropServices.DllImport("User32.dll")]
@@ -107,7 +108,7 @@ namespace phpEnv
 
             //设置皮肤
             if (PEConfig.Json.ThemeColor != ThemeColorEnum.White ||
-                WindowsTheme.CurrentThemeModel != WindowsThemeTypeEnum.Light)
+                WindowsTheme.CurrentThemeModel != WindowsThemeTypeEnum.General)
             {
                 UpdateSkin(PEConfig.Json.ThemeColor, WindowsTheme.CurrentThemeModel);
             }
@@ -255,6 +256,24 @@ namespace phpEnv
         }
 
 
+
+        /// <summary>
+        /// 显示已运行程序的主窗口
+        /// </summary>
+        /// <param name="instance"></param>
+        private static void HandleRunningInstance(Process instance)
+        {
+            IntPtr hWnd = GetWindowHandle(instance.Id, out _);
+            if (hWnd == IntPtr.Zero)
+            {
+                return;
+            }
+            // The running copy's main window may be hidden in the tray, so it is told it is being
+            // shown and restored before it is brought to the front.
+            SendMessage(hWnd, WM_SHOWWINDOW, new IntPtr(1), new IntPtr(SW_PARENTOPENING));
+            ShowWindowAsync(hWnd, SW_SHOWNORMAL);
+            SetForegroundWindow(hWnd);
+        }
 
         /// <summary>   
         /// 是否为应用程序窗口

@@ -132,11 +132,11 @@ namespace phpEnv.Library
             }
             // If either service is not yet started, the method waits for the next tick. Success
             // needs both.
-            if (ServerState.WebState() != ServerState.ServerStateEnum.Started)
+            if (ServerState.WebState() != ServerStateTypeEnum.Run)
             {
                 return;
             }
-            if (ServerState.MysqlState() != ServerState.ServerStateEnum.Started)
+            if (ServerState.MysqlState() != ServerStateTypeEnum.Run)
             {
                 return;
             }
@@ -164,13 +164,13 @@ namespace phpEnv.Library
             }
             times++;
 
-            // Stopping succeeds only once neither service reports Started. Any other state counts
+            // Stopping succeeds only once neither service reports Run. Any other state counts
             // as stopped.
-            if (ServerState.WebState() == ServerState.ServerStateEnum.Started)
+            if (ServerState.WebState() == ServerStateTypeEnum.Run)
             {
                 return;
             }
-            if (ServerState.MysqlState() == ServerState.ServerStateEnum.Started)
+            if (ServerState.MysqlState() == ServerStateTypeEnum.Run)
             {
                 return;
             }

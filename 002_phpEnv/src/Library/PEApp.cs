@@ -17,7 +17,6 @@ using Newtonsoft.Json;
 using System.Text.RegularExpressions;
 using phpEnv.Const;
 using phpEnv.Properties.Langs;
-using phpEnv.Functions;
 using phpEnv.Windows;
 using Microsoft.Win32;
 
@@ -134,12 +133,12 @@ namespace phpEnv.Library
             try
             {
                 UpdateTypeEnum updateResult = await CheckSoftwareUpdate(false);
-                // Force and Choosable only produce a notice here; installing is left to the manual
+                // DownloadFull and Update only produce a notice here; installing is left to the manual
                 // path.
                 switch (updateResult)
                 {
-                    case UpdateTypeEnum.Force:
-                    case UpdateTypeEnum.Choosable:
+                    case UpdateTypeEnum.DownloadFull:
+                    case UpdateTypeEnum.Update:
                         NotifyMessage.Info(Lang.NewVersionUpdated);
                         return;
                 }
@@ -159,8 +158,8 @@ namespace phpEnv.Library
                 UpdateTypeEnum updateResult = await CheckSoftwareUpdate(true);
                 switch (updateResult)
                 {
-                    case UpdateTypeEnum.Force:
-                    case UpdateTypeEnum.Choosable:
+                    case UpdateTypeEnum.DownloadFull:
+                    case UpdateTypeEnum.Update:
                         {
                             if (MessageBox.Ask(Lang.NewVersionUpdated) == MessageBoxResult.OK)
                             {
@@ -245,9 +244,9 @@ namespace phpEnv.Library
             {
                 return;
             }
-            // It restarts only when the web state is STATE_STOP; in any other state it leaves the
+            // It restarts only when the web state is Stop; in any other state it leaves the
             // services alone.
-            if (ServerState.WebState() != ConstEnum.STATE_STOP)
+            if (ServerState.WebState() != ServerStateTypeEnum.Stop)
             {
                 return;
             }

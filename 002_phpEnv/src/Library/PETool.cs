@@ -91,7 +91,7 @@ namespace phpEnv.Library
 
             workingDirectory = string.IsNullOrEmpty(workingDirectory) ? PathConst.WebPath : workingDirectory;
             // "echo." prints an empty line before the banner.
-            command += $"echo.&echo {AppConst.ProjectName}命令行，可执行{PHP.GetName(phpVersion)}、{phpEnvCore.Library.MySQL.GetName(Config.PEConfig.Json.DefaultMySQL)}、Composer的命令 ";
+            command += $"echo.&echo {AppConst.AppName}命令行，可执行{PHP.GetName(phpVersion)}、{phpEnvCore.Library.MySQL.GetName(Config.PEConfig.Json.DefaultMySQL)}、Composer的命令 ";
 
             var p = new Process();
             p.StartInfo = new ProcessStartInfo()
@@ -127,7 +127,7 @@ namespace phpEnv.Library
             }
 
             workingDirectory = string.IsNullOrEmpty(workingDirectory) ? PathConst.WebPath : workingDirectory;
-            command += $"Write-Output '{AppConst.ProjectName}命令行，可执行{PHP.GetName(phpVersion)}、{MySQL.GetName(Config.PEConfig.Json.DefaultMySQL)}、Composer的命令' ; ";
+            command += $"Write-Output '{AppConst.AppName}命令行，可执行{PHP.GetName(phpVersion)}、{MySQL.GetName(Config.PEConfig.Json.DefaultMySQL)}、Composer的命令' ; ";
             command += "Write-Output \"`n\" ; ";
 
             // The whole command is wrapped in double quotes, so it must not contain an unescaped

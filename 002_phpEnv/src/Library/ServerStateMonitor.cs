@@ -1,3 +1,4 @@
+using phpEnv.UserControls.Layout;
 using phpEnv.UserControls.MainWindow;
 using System;
 using System.Windows;

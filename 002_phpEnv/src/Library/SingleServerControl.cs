@@ -1,7 +1,6 @@
 using phpEnv.Const;
 using phpEnv.UserControls.Layout;
 using phpEnv.UserControls.MainWindow;
-using phpEnv.UserControls.SetWindow.AppSetting;
 using phpEnvCore.Library;
 using System;
 using System.Diagnostics;

@@ -4,7 +4,6 @@ using phpEnv.Library;
 using phpEnvCore.Library;
 using phpEnvCore.Data.Entity;
 using phpEnv.Data.Enum;
-using phpEnv.Views;
 using phpEnv.Config;
 using Microsoft.WindowsAPICodePack.Dialogs;
 using phpEnv.Properties.Langs;

@@ -47,7 +47,7 @@ public partial class MySQLResetPassword : HandyControl.Controls.Window
     private void Reset(object sender, RoutedEventArgs e)
     {
         // MySQL运行中时无法重置密码，需先停止
-        if (ServerState.MysqlState() == ServerStateEnum.Running)
+        if (ServerState.MysqlState() == ServerStateTypeEnum.Run)
         {
             NotifyMessage.Warning(Lang.FirstStopMySQLServer_ThenResetPwd);
             return;
@@ -142,7 +142,7 @@ public partial class MySQLResetPassword : HandyControl.Controls.Window
             else
             {
                 time++;
-                if (ServerState.MysqlState() == ServerStateEnum.Running)
+                if (ServerState.MysqlState() == ServerStateTypeEnum.Run)
                 {
                     timer.Stop();
                     // Short pause before killing mysqld so the init file can be executed; then the

@@ -1,12 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
 using phpEnv.Config;
-using phpEnv.Controls.Svg;
 using phpEnv.Data.Enum;
 using phpEnv.Library;
 using phpEnvCore.Library;
 using phpEnvCore.Data.Entity;
-using phpEnv.Views;
 
 namespace phpEnv.Windows;
 

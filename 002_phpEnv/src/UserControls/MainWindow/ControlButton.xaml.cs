@@ -1,4 +1,5 @@
 using phpEnv.Library;
+using phpEnv.UserControls.Layout;
 using System.Windows;
 using System.Windows.Controls;
 
@@ -28,7 +29,7 @@ namespace phpEnv.UserControls.MainWindow
         {
             // A restart is only allowed while the default web server reports RUN. In any other
             // state the user gets a notice and nothing is restarted.
-            if(ServerState.WebState() != Data.Enum.ServerStateEnum.RUN)
+            if(ServerState.WebState() != Data.Enum.ServerStateTypeEnum.Run)
             {
                 NotifyMessage.Info("你没有启动默认Web服务，不能重启！");
                 return;
