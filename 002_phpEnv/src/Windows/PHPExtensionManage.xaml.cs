@@ -66,33 +66,77 @@ public partial class PHPExtensionManage : HandyControl.Controls.Window
         ExtItemsControl.ItemsSource = GetExtensionList();
     }
 
-    private List<Tuple<string, bool>> GetExtensionList()
+    /// <summary>
+    /// Group 1 is a leading ";" marking a commented line; group 2 is the name without ".dll",
+    /// e.g. ";extension=curl.dll" gives "curl", switched off. The lookahead leaves the ".dll" and
+    /// a CRLF line's "\r" outside the match.
+    /// </summary>
+    private const string ExtensionPattern = @"^(;)?extension\s*=\s*([^\s;]+?)(?=\.dll|\r?$)";
+
+    /// <summary>
+    /// The php.ini that the list was read from, and that Save writes.
+    /// </summary>
+    private string phpIniPath;
+
+    private List<ExtensionItem> GetExtensionList()
     {
-        var results = new List<Tuple<string, bool>>();
-        // Reads php.ini of the default PHP version, not the version chosen in the combo box; a
-        // missing file throws.
-        var file = PathConst.PhpDirPath + "\\php-" + PEConfig.Json.DefaultPHP + "\\php.ini";
-        var content = File.ReadAllText(file);
-        // Group 1 is a leading ";" marking a commented line; group 2 is the name without ".dll",
-        // e.g. ";extension=curl.dll" gives ("curl", true).
-        var regexPattern = @"^(;)?extension\s*=\s*([^\s;]+?)(?=\.dll|$)";
+        var results = new List<ExtensionItem>();
+        // Reads php.ini of the version chosen in the combo box, or of the default PHP version when
+        // none is chosen; a missing file throws.
+        var version = PHPComboBox.SelectedValue?.ToString() ?? PEConfig.Json.DefaultPHP;
+        phpIniPath = PathConst.PhpDirPath + "\\php-" + version + "\\php.ini";
+        var content = File.ReadAllText(phpIniPath);
         // Multiline makes ^ and $ match at each line, so each extension line is matched on its
         // own.
-        var matches = Regex.Matches(content, regexPattern, RegexOptions.Multiline);
+        var matches = Regex.Matches(content, ExtensionPattern, RegexOptions.Multiline);
         foreach (Match match in matches)
         {
             string extensionName = match.Groups[2].Value;
             bool isCommented = match.Groups[1].Success;
-            results.Add(new Tuple<string, bool>(extensionName, isCommented));
+            results.Add(new ExtensionItem { Name = extensionName, IsEnabled = !isCommented });
         }
         return results;
     }
 
     private void PHPComboBox_DropDownClosed(object sender, EventArgs e)
     {
+        ExtItemsControl.ItemsSource = GetExtensionList();
     }
 
+    /// <summary>
+    /// Writes each row's state back as "extension=name" or ";extension=name"; the ".dll" after a
+    /// name and every other line stay as they were.
+    /// </summary>
     private void Save(object sender, RoutedEventArgs e)
     {
+        try
+        {
+            var states = new Dictionary<string, bool>();
+            foreach (var item in (List<ExtensionItem>)ExtItemsControl.ItemsSource)
+            {
+                states[item.Name] = item.IsEnabled;
+            }
+            var content = Regex.Replace(File.ReadAllText(phpIniPath), ExtensionPattern, match =>
+            {
+                var name = match.Groups[2].Value;
+                return states.TryGetValue(name, out var enabled) ? (enabled ? "" : ";") + "extension=" + name : match.Value;
+            }, RegexOptions.Multiline);
+            File.WriteAllText(phpIniPath, content);
+            NotifyMessage.Success("保存PHP扩展配置成功！");
+        }
+        catch (Exception ex)
+        {
+            Library.MessageBox.Error("保存PHP扩展配置失败！" + Environment.NewLine + ex.Message);
+        }
+    }
+
+    /// <summary>
+    /// 扩展行：勾选表示该行未被注释
+    /// </summary>
+    public class ExtensionItem
+    {
+        public string Name { get; set; }
+
+        public bool IsEnabled { get; set; }
     }
 }
