@@ -164,6 +164,7 @@ namespace phpEnv.Library
                 File.WriteAllText(PathConst.NginxConfFilePath, result);
 
                 InitNginxLocalhostPath();
+                InitNginxPHPMyAdminPath();
             }
             catch (Exception ex)
             {
