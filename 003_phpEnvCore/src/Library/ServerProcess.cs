@@ -82,8 +82,10 @@ namespace phpEnvCore.Library
 
         private static int? GetPidByPort(int port)
         {
-            var row = NetworkExtend.GetAllTcpConnections().FirstOrDefault(tcpRow => tcpRow.state == TcpState.Listen && tcpRow.LocalPort == port);
-            return row.state == TcpState.Listen ? row.owningPid : null;
+            return NetworkExtend.GetAllTcpConnections()
+                .Where(tcpRow => tcpRow.state == TcpState.Listen && tcpRow.LocalPort == port)
+                .Select(tcpRow => (int?)tcpRow.owningPid)
+                .FirstOrDefault();
         }
     }
 }

@@ -35,7 +35,7 @@ namespace HandyControl.Controls
             {
                 icon = value;
                 trayIcon.Icon = ToFormsIcon(value);
-                trayIcon.Visible = Visibility == Visibility.Visible;
+                ShowIfVisible();
             }
         }
 
@@ -62,8 +62,16 @@ namespace HandyControl.Controls
             base.OnPropertyChanged(e);
             if (e.Property == VisibilityProperty)
             {
-                trayIcon.Visible = icon != null && Visibility == Visibility.Visible;
+                ShowIfVisible();
             }
+        }
+
+        /// <summary>
+        /// The tray shows the icon while the element is visible and has an icon.
+        /// </summary>
+        private void ShowIfVisible()
+        {
+            trayIcon.Visible = icon != null && Visibility == Visibility.Visible;
         }
 
         private void TrayIcon_MouseClick(object sender, Forms.MouseEventArgs e)
