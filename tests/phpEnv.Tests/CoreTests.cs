@@ -34,6 +34,15 @@ public class CoreTests
     }
 
     [Fact]
+    public void MissingPhpAndMySQLFoldersGiveEmptyLists()
+    {
+        using var layout = new Layout();
+
+        Assert.Empty(PHP.GetList());
+        Assert.Empty(MySQL.GetVersionList());
+    }
+
+    [Fact]
     public void FpmArgsComeFromEachVersionsSnippetAndAVersionWithoutOneGetsNone()
     {
         using var layout = new Layout();

@@ -244,9 +244,9 @@ namespace phpEnv.Library
             {
                 return;
             }
-            // It restarts only when the web state is Stop; in any other state it leaves the
+            // It restarts only when the web state is Run; in any other state it leaves the
             // services alone.
-            if (ServerState.WebState() != ServerStateTypeEnum.Stop)
+            if (ServerState.WebState() != ServerStateTypeEnum.Run)
             {
                 return;
             }

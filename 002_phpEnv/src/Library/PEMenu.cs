@@ -76,6 +76,7 @@ namespace phpEnv.Library
                         MenuItem menu = GetAddCustomMenu(item);
                         // For Server and Tool the parent menu is non-null, and IsAddCustomMenu
                         // only passes those two types.
+                        RemoveCustomMenu(item);
                         parent.Items.Add(menu);
                     }
                 }
@@ -122,9 +123,7 @@ namespace phpEnv.Library
                 return;
             }
 
-            // Removing while the index moves forward skips the element right after each removed
-            // one.
-            for (int i = 0; i < parent.Items.Count; i++)
+            for (int i = parent.Items.Count - 1; i >= 0; i--)
             {
                 // The cast assumes every child is a MenuItem; a separator or other element would
                 // throw.

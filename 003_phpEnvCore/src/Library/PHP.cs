@@ -33,9 +33,14 @@ namespace phpEnvCore.Library
     {
         /// <summary>
         /// Lists the folders named prefix + version; versions that are not numbers sort first.
+        /// A missing folder means no version is installed.
         /// </summary>
         public static List<T> GetList<T>(string path, string prefix) where T : VersionEntity, new()
         {
+            if (!Directory.Exists(path))
+            {
+                return new List<T>();
+            }
             return Directory.GetDirectories(path, prefix + "*")
                 .Select(dir => Path.GetFileName(dir))
                 .Select(name => new T { Name = name, Version = name.Substring(prefix.Length), DirName = name })
