@@ -72,11 +72,11 @@ namespace phpEnv.Library
                 {
                     if (IsAddCustomMenu(item))
                     {
+                        RemoveCustomMenu(item);
                         MenuItem parent = GetAddCustomParentMenu(item);
                         MenuItem menu = GetAddCustomMenu(item);
                         // For Server and Tool the parent menu is non-null, and IsAddCustomMenu
                         // only passes those two types.
-                        RemoveCustomMenu(item);
                         parent.Items.Add(menu);
                     }
                 }
