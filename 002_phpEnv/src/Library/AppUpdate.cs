@@ -75,7 +75,7 @@ namespace phpEnv.Library
             {
                 // A new client is made per call, with a 30 second cap, so a stalled server cannot
                 // hang the check for longer than that.
-                var client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+                using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
                 return await client.GetStringAsync(UpdateInfoUrl);
             }
             catch (HttpRequestException hre)

@@ -194,13 +194,13 @@ namespace phpEnv.Library
                         UseShellExecute = true,
                         WorkingDirectory = Environment.CurrentDirectory,
                         FileName = PathConst.TextEditorPath,
-                        Arguments = filePath,
+                        Arguments = $"\"{filePath}\"",
                         Verb = "runas",
                     });
                 }
                 else
                 {
-                    PEProcess.Start(PathConst.TextEditorPath, filePath);
+                    PEProcess.Start(PathConst.TextEditorPath, $"\"{filePath}\"");
                 }
             }
             catch (Exception ex)
@@ -341,9 +341,9 @@ namespace phpEnv.Library
                 // serverName are not escaped.
                 var serverName2 = serverName.Replace(".", "\\.");
                 // Matches any existing "IP name" entry for this host, along with the newline
-                // before it. The name is not anchored at its end, so "a.test" also matches the
-                // start of "a.test.com".
-                var preg = @$"({Environment.NewLine})?[\d\.]+\s+{serverName2}";
+                // before it. The name must end at whitespace or the end, so "a.test" leaves
+                // "a.test.com" alone.
+                var preg = @$"({Environment.NewLine})?[\d\.]+\s+{serverName2}(?!\S)";
 
                 //移除
                 var result = Regex.Replace(content, preg, string.Empty);

@@ -16,7 +16,7 @@ namespace phpEnv.Library
         {
             try
             {
-                var rl = registryKey.OpenSubKey(name);
+                using var rl = registryKey.OpenSubKey(name);
 
                 // Closes the key that was passed in, even on failure. Callers cannot use
                 // registryKey after this call.
@@ -56,7 +56,8 @@ namespace phpEnv.Library
                 if (shell  == null)
                 {
                     // Creates the "shell" key when it is missing, so the menu can still be added.
-                    shell = Registry.ClassesRoot.OpenSubKey(@"Directory", true).CreateSubKey(@"shell");
+                    using var directory = Registry.ClassesRoot.OpenSubKey(@"Directory", true);
+                    shell = directory.CreateSubKey(@"shell");
                 }
 
                 RegistryKey key = shell.CreateSubKey(menuName);
@@ -85,7 +86,7 @@ namespace phpEnv.Library
         {
             try
             {
-                RegistryKey shell =  Registry.ClassesRoot.OpenSubKey(@"Directory\shell", true);
+                using RegistryKey shell =  Registry.ClassesRoot.OpenSubKey(@"Directory\shell", true);
                 if (shell == null)
                 {
                     return;
@@ -147,7 +148,7 @@ namespace phpEnv.Library
         {
             try
             {
-                RegistryKey shell = Registry.ClassesRoot.OpenSubKey(@"Directory\Background\shell", true);
+                using RegistryKey shell = Registry.ClassesRoot.OpenSubKey(@"Directory\Background\shell", true);
                 if (shell == null)
                 {
                     return;

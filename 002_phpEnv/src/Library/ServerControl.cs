@@ -295,6 +295,7 @@ namespace phpEnv.Library
         private static bool MySqlIsRun()
         {
             var items = Process.GetProcessesByName(AliasConst.MySQLProcessName);
+            Array.ForEach(items, item => item.Dispose());
             if (items.Length > 0)
             {
                 return true;

@@ -100,11 +100,17 @@ namespace phpEnv.Library
                 var pss = Process.GetProcessesByName(processName);
                 foreach (Process p in pss)
                 {
-                    // Reading MainModule can throw for processes we cannot access; any such error
-                    // makes the whole check return false.
-                    if (p.MainModule.FileName == processPath)
+                    // Reading MainModule can throw for processes we cannot access; such a process
+                    // is skipped.
+                    try
                     {
-                        return true;
+                        if (p.MainModule.FileName == processPath)
+                        {
+                            return true;
+                        }
+                    }
+                    catch
+                    {
                     }
                 }
                 return false;

@@ -40,7 +40,7 @@ namespace phpEnv.Library
                 try
                 {
                     var register = Microsoft.Win32.Registry.CurrentUser;
-                    var key = register.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize");
+                    using var key = register.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize");
                     // A missing key or value throws here, and the catch treats that as light.
                     var result = key.GetValue(@"AppsUseLightTheme").ToString();
                     key.Close();
@@ -81,7 +81,7 @@ namespace phpEnv.Library
                 try
                 {
                     var register = Microsoft.Win32.Registry.CurrentUser;
-                    var key = register.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize");
+                    using var key = register.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize");
                     var result = key.GetValue(@"SystemUsesLightTheme").ToString();
                     key.Close();
                     register.Close();

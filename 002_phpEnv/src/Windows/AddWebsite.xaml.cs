@@ -104,12 +104,17 @@ public partial class AddWebsite : HandyControl.Controls.Window
         var domian = WebsiteDomain.Text.Trim();
         var path = WebsitePath.Text.Trim();
         var port = WebsitePort.Text.Trim();
-        // Throws if nothing is selected, since SelectedValue is null when the configured default
-        // PHP matches no entry.
-        var phpVersion = PHPComboBox.SelectedValue.ToString();
-        if (string.IsNullOrEmpty(domian) || string.IsNullOrEmpty(path) || string.IsNullOrEmpty(port))
+        // SelectedValue is null when the configured default PHP matches no entry, and then the
+        // PHP version has to be chosen.
+        var phpVersion = PHPComboBox.SelectedValue?.ToString();
+        if (string.IsNullOrEmpty(domian) || string.IsNullOrEmpty(path) || string.IsNullOrEmpty(port) || string.IsNullOrEmpty(phpVersion))
         {
-            MessageBox.Error("添加失败，域名、目录、端口必填！");
+            MessageBox.Error("添加失败，域名、目录、端口、PHP版本必填！");
+            return;
+        }
+        if (!int.TryParse(port, out int portNumber))
+        {
+            MessageBox.Error("添加失败，端口必须是数字！");
             return;
         }
         // Duplicate check only covers the list of the current server type; the same domain may
@@ -134,7 +139,7 @@ public partial class AddWebsite : HandyControl.Controls.Window
         {
             Domian = domian,
             Path = path,
-            Port = Convert.ToInt32(port),
+            Port = portNumber,
             PHPVersion = phpVersion,
             ExtraDomain = "",
         };

@@ -103,7 +103,8 @@ public partial class MySQLResetPassword : HandyControl.Controls.Window
     {
         // 初始计数
         time = 0;
-        // A new timer is created on each reset.
+        // A new timer is created on each reset, after the previous one is stopped.
+        timer?.Stop();
         timer = new DispatcherTimer();
         timer.Interval = new TimeSpan(0, 0, 1);
         timer.Tick += Timer_Tick;

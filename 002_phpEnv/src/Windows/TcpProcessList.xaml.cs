@@ -1,5 +1,6 @@
 using phpEnv.Library;
 using phpEnvCore.Library;
+using System.Collections.Generic;
 using System.Data;
 using System.Threading.Tasks;
 using System.Windows;
@@ -62,17 +63,14 @@ namespace phpEnv.Windows
         }
 
         /// <summary>
-        /// Runs on a worker thread. It touches the DataTable directly and only marshals the mask
-        /// and grid refresh back through Dispatcher.
+        /// Runs on a worker thread. It only builds the new rows; clearing and filling the table the
+        /// grid is bound to, the mask and the grid refresh go back through Dispatcher.
         /// </summary>
         private void GetAllTcp()
         {
             try
             {
-                // Rows are cleared and added from the worker thread while the grid is bound to the
-                // same view; Items.Refresh afterwards is what makes the grid pick up the new
-                // contents.
-                dataTable.Rows.Clear();
+                var rows = new List<DataRow>();
                 var tcpRows = NetworkExtend.GetAllTcpConnections();
                 foreach (var tcpRow in tcpRows)
                 {
@@ -93,6 +91,7 @@ namespace phpEnv.Windows
                         // Freezing is required because the bitmap is created on the worker thread
                         // and must be read by the UI thread when the grid renders it.
                         image.Freeze();
+                        ico.Dispose();
                     }
 
                     newRow["Icon"] = image;
@@ -110,12 +109,14 @@ namespace phpEnv.Windows
                         // value.
                         newRow["Path"] = ProcessExtend.GetProcessPathByPID(pid);
 
-                        dataTable.Rows.Add(newRow);
+                        rows.Add(newRow);
                     }
 
                 }
                 Dispatcher.Invoke(() =>
                 {
+                    dataTable.Rows.Clear();
+                    rows.ForEach(dataTable.Rows.Add);
                     loadingMask.Hide();
                     TcpDataGrid.Items.Refresh();
                 });
@@ -202,7 +203,7 @@ namespace phpEnv.Windows
                     NotifyMessage.Warning($"“{name}”系统进程不能被杀死！");
                     return;
                 }
-                var pro = System.Diagnostics.Process.GetProcessById(pid);
+                using var pro = System.Diagnostics.Process.GetProcessById(pid);
                 // The grid is not refreshed after a kill; the row stays until the user presses
                 // refresh.
                 pro.Kill();
@@ -225,8 +226,8 @@ namespace phpEnv.Windows
                     return;
                 }
                 // explorer's /Select, switch opens the containing folder with the file
-                // highlighted.
-                var args = "/Select," + path;
+                // highlighted; the path is quoted, since it may hold spaces.
+                var args = "/Select,\"" + path + "\"";
                 PEProcess.Start("explorer.exe", args);
             }
             catch (System.Exception ex)

@@ -92,12 +92,19 @@ namespace phpEnv.UserControls.MainWindow
         private async Task SoftwareInitAsync()
         {
             // Initialization runs only on OK. The loading mask covers the main window while
-            // InitAllAsync runs.
+            // InitAllAsync runs, and is hidden again when it fails, with the error shown.
             if (MessageBox.Ask("软件初始化将会初始化配置" + Environment.NewLine + "集成软件和服务的路径" + Environment.NewLine + "确定初始化吗？") == MessageBoxResult.OK)
             {
                 phpEnv.MainWindow.Instance.loadingMask.Show();
-                await PEInit.InitAllAsync();
-                NotifyMessage.Info("软件初始化全部完成");
+                try
+                {
+                    await PEInit.InitAllAsync();
+                    NotifyMessage.Info("软件初始化全部完成");
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Error("软件初始化失败！" + ex.Message);
+                }
                 phpEnv.MainWindow.Instance.loadingMask.Hide();
             }
         }
