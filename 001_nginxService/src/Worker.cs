@@ -41,9 +41,9 @@ public class Worker : BackgroundService
         // All three kills run concurrently, and base.StopAsync waits until every process name has
         // been handled.
         var taskList = new[] {
-            ServerProcess.KillProcessAsync("nginx"),
-            ServerProcess.KillProcessAsync("php-fpm"),
-            ServerProcess.KillProcessAsync("php-cgi")
+            ServerProcess.KillProcessAsync(AliasConst.NginxProcessName),
+            ServerProcess.KillProcessAsync(AliasConst.FpmProcessName),
+            ServerProcess.KillProcessAsync(AliasConst.CgiProcessName)
         };
         await Task.WhenAll(taskList);
         await base.StopAsync(cancellationToken);

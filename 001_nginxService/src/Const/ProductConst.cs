@@ -11,7 +11,6 @@ internal class AliasConst
 
 internal class AppConst
 {
-    public AppConst() { }
     public static string StartupPath = System.AppContext.BaseDirectory;
     /// <summary>
     /// One directory above the executable's folder, with a trailing backslash so the paths below
@@ -26,7 +25,6 @@ internal class AppConst
 
 internal class PathConst
 {
-    public PathConst() { }
     public static string ServerPath = AppConst.ProjectPath + @"server\";
 
     public static string NginxPath = ServerPath + @"nginx\";
