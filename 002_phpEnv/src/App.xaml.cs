@@ -75,7 +75,7 @@ namespace phpEnv
 
             // When the first argument is "admin", the duplicate-instance check is skipped, so such
             // a launch always continues even while another copy is running.
-            if (commandArgs.Length < 2 || commandArgs[1] != "admin")
+            if (commandArgs.Length < 2 || commandArgs[1] != AliasConst.AdminRunArg)
             {
                 // RunningInstance returns the first other process with the same process name, or
                 // null if there is none.

@@ -46,11 +46,11 @@ namespace phpEnv
             {
                 // Duplicate-launch detection in App matches this title, so it must equal one of
                 // the titles listed there.
-                this.Title = $"phpEnv（{Lang.Administrator}）";
+                this.Title = $"{AppConst.MainWindowTitle}（{Lang.Administrator}）";
             }
             else
             {
-                this.Title = "phpEnv";
+                this.Title = AppConst.MainWindowTitle;
             }
         }
 
@@ -137,7 +137,7 @@ namespace phpEnv
                 string[] commandArgs = Environment.GetCommandLineArgs();
                 // A launch with "admin" may carry a site domain as its third argument, which is
                 // opened here.
-                if (commandArgs.Length >= 3 && commandArgs[1] == "admin")
+                if (commandArgs.Length >= 3 && commandArgs[1] == AliasConst.AdminRunArg)
                 {
                     PEApp.OpenWindow(commandArgs[2]);
                 }
@@ -300,7 +300,7 @@ namespace phpEnv
         /// <param name="e"></param>
         private void EditHosts(object sender, RoutedEventArgs e)
         {
-            PETool.OpenText(@"C:\Windows\System32\drivers\etc\hosts", true);
+            PETool.OpenText(PathConst.HostsPath, true);
         }
 
         /// <summary>

@@ -95,7 +95,7 @@ namespace phpEnv.Const
         /// <summary>
         /// 初始化文件路径
         /// </summary>
-        public static string InitFilePath = ProjectPath + @"init.txt";
+        public static string InitFilePath = ProjectPath + AliasConst.InitFileName;
 
         /// <summary>
         /// 启动项路径

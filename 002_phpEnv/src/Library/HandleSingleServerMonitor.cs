@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Threading;
+using phpEnv.Const;
 using phpEnv.Data.Enum;
 using phpEnvCore.Library;
 
@@ -108,7 +109,7 @@ namespace phpEnv.Library
                 return;
             }
             //mysql服务许多提示信息也输出到StandardErrorOutput
-            if (processName == "mysqld" && outText.Contains("[Note]"))
+            if (processName == AliasConst.MySQLProcessName && outText.Contains("[Note]"))
             {
                 return;
             }

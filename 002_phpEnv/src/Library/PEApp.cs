@@ -55,7 +55,7 @@ namespace phpEnv.Library
                     UseShellExecute = true,
                     WorkingDirectory = Environment.CurrentDirectory,
                     FileName = AppConst.ExecutablePath,
-                    Arguments = ("admin " + arg),
+                    Arguments = AliasConst.AdminRunArg + " " + arg,
                     Verb = "runas"
                 };
                 p.StartInfo = pi;

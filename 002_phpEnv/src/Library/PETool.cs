@@ -254,7 +254,7 @@ namespace phpEnv.Library
 
             if (File.Exists($"{iisDir}InetMgr.exe") == true)
             {
-                PEProcess.Start($"{GetIISPath()}InetMgr.exe");
+                PEProcess.Start($"{iisDir}InetMgr.exe");
             }
             else
             {
@@ -322,21 +322,21 @@ namespace phpEnv.Library
                 message = string.Empty;
 
                 //文件不存在
-                if (File.Exists($@"C:\Windows\System32\drivers\etc\hosts") == false)
+                if (File.Exists(PathConst.HostsPath) == false)
                 {
                     NotifyMessage.Info($"hosts文件不存在，执行创建！");
-                    File.WriteAllText($@"C:\Windows\System32\drivers\etc\hosts", string.Empty);
+                    File.WriteAllText(PathConst.HostsPath, string.Empty);
                 }
 
                 //查看是否只读，是则取消
-                FileInfo file = new FileInfo($@"C:\Windows\System32\drivers\etc\hosts");
+                FileInfo file = new FileInfo(PathConst.HostsPath);
                 // The read-only flag is cleared for good; it is never set again afterwards.
                 if (file.IsReadOnly == true)
                 {
                     file.IsReadOnly = false;
                 }
 
-                var content = File.ReadAllText($@"C:\Windows\System32\drivers\etc\hosts");
+                var content = File.ReadAllText(PathConst.HostsPath);
                 // Dots are escaped so the name matches literally. Other regex characters in
                 // serverName are not escaped.
                 var serverName2 = serverName.Replace(".", "\\.");
@@ -351,7 +351,7 @@ namespace phpEnv.Library
                 //末尾加入
                 result += Environment.NewLine + "127.0.0.1 " + serverName;
 
-                File.WriteAllText($@"C:\Windows\System32\drivers\etc\hosts", result);
+                File.WriteAllText(PathConst.HostsPath, result);
 
                 return true;
             }

@@ -62,7 +62,7 @@ public partial class AddWebsite : HandyControl.Controls.Window
         phpList.Add(new PHPEntity
         {
             Name = Lang.Static,
-            Version = "纯静态"
+            Version = AliasConst.StaticWebsiteText
         });
         PHPComboBox.ItemsSource = phpList;
         PHPComboBox.SelectedValue = PEConfig.Json.DefaultPHP;
@@ -162,7 +162,7 @@ public partial class AddWebsite : HandyControl.Controls.Window
             return;
         }
         // Static sites get no index.php; for PHP sites an existing index.php is never overwritten.
-        if (entity.PHPVersion != "纯静态")
+        if (entity.PHPVersion != AliasConst.StaticWebsiteText)
         {
             // Slashes go back to backslashes here because the stored path uses forward slashes.
             var indexPath = Path.Combine(entity.Path.Replace("/", "\\"), "index.php");

@@ -7,6 +7,7 @@ using phpEnv.Data.Enum;
 using phpEnv.Library;
 using phpEnvCore.Library;
 using phpEnv.Config;
+using phpEnv.Const;
 using phpEnv.Properties.Langs;
 using MessageBox = phpEnv.Library.MessageBox;
 
@@ -57,7 +58,7 @@ public partial class MySQLResetPassword : HandyControl.Controls.Window
         var verPath = MySQL.GetPath(PEConfig.Json.DefaultMySQL);
         // The SQL file sits in the MySQL version folder; verPath must end with a separator for
         // this concatenation.
-        var resetPWDPath = verPath + "reset-password.txt";
+        var resetPWDPath = verPath + AliasConst.MySQLResetPWDFileName;
 
         // Backslashes are doubled because mysqld reads the --init-file option value with escape
         // handling.
@@ -86,7 +87,7 @@ public partial class MySQLResetPassword : HandyControl.Controls.Window
         File.WriteAllText(resetPWDPath, sql);
 
         // mysqld runs the statements in this file once at startup, which applies the new password.
-        var initFile = $"--init-file={dir}reset-password.txt";
+        var initFile = $"--init-file={dir}{AliasConst.MySQLResetPWDFileName}";
 
         // native .exe
         phpEnvCore.Library.Command.ExecFile(MySQL.GetBinFilePath(PEConfig.Json.DefaultMySQL), initFile);
@@ -128,12 +129,12 @@ public partial class MySQLResetPassword : HandyControl.Controls.Window
     /// <returns></returns>
     private async Task Tick()
     {
-        var resetPWDPath = MySQL.GetPath(PEConfig.Json.DefaultMySQL) + "reset-password.txt";
+        var resetPWDPath = MySQL.GetPath(PEConfig.Json.DefaultMySQL) + AliasConst.MySQLResetPWDFileName;
         try
         {
             // With a 1-second interval, six ticks without mysqld running give about 6 seconds
             // before the timeout warning; the SQL file is left in place in that case.
-            if (time >= 6)
+            if (time >= timeout)
             {
                 //计时结束
                 timer.Stop();
@@ -149,7 +150,7 @@ public partial class MySQLResetPassword : HandyControl.Controls.Window
                     // Short pause before killing mysqld so the init file can be executed; then the
                     // server is stopped so the user starts it normally.
                     await Task.Delay(100);
-                    await phpEnvCore.Library.ServerProcess.KillProcessAsync("mysqld");
+                    await phpEnvCore.Library.ServerProcess.KillProcessAsync(AliasConst.MySQLProcessName);
                     NotifyMessage.Info(Lang.Executed_PleaseTestAfterStartMySQL);
                     if (File.Exists(resetPWDPath))
                     {

@@ -159,7 +159,7 @@ namespace phpEnv.Windows
                         webServer.Path = webSite.GetPath();
                         var tmpPhpVersion = webSite.GetPhpVersion();
                         // A site with no PHP version is labelled as static.
-                        webServer.PHPVersion = string.IsNullOrEmpty(tmpPhpVersion) ? "纯静态" : tmpPhpVersion;
+                        webServer.PHPVersion = string.IsNullOrEmpty(tmpPhpVersion) ? AliasConst.StaticWebsiteText : tmpPhpVersion;
                         webServers.Add(webServer);
                     }
                 }
@@ -195,7 +195,7 @@ namespace phpEnv.Windows
                         webServer.Port = tmpPort.HasValue ? tmpPort.Value : Config.PEConfig.Json.NginxPort;
                         webServer.Path = webSite.GetPath();
                         var tmpPhpVersion = webSite.GetPhpVersion();
-                        webServer.PHPVersion = string.IsNullOrEmpty(tmpPhpVersion) ? "纯静态" : tmpPhpVersion;
+                        webServer.PHPVersion = string.IsNullOrEmpty(tmpPhpVersion) ? AliasConst.StaticWebsiteText : tmpPhpVersion;
                         webServers.Add(webServer);
                     }
                 }
@@ -355,7 +355,7 @@ namespace phpEnv.Windows
         private void OpenPhpMyAdmin(object sender, RoutedEventArgs e)
         {
             var data = (WebServerConf)WebDataGrid.SelectedItem;
-            PETool.OpenUrl(data.Port == 80 ? "http://" + serverName + "/" + "phpmyadmin" : $"http://{serverName}:{data.Port}/{"phpmyadmin"}");
+            PETool.OpenUrl(data.Port == 80 ? "http://" + serverName + "/" + AliasConst.PhpMyAdmin : $"http://{serverName}:{data.Port}/{AliasConst.PhpMyAdmin}");
         }
 
         private void OpenPath(object sender, RoutedEventArgs e)

@@ -66,7 +66,7 @@ namespace phpEnv.UserControls.MainWindow
         private void Open_phpMyAdmin(object sender, RoutedEventArgs e)
         {
             int webPort = ServerState.GetWebPort();
-            string url = webPort == 80 ? "http://" + Config.PEConfig.Json.HomePage + "/phpmyadmin" : $"http://{Config.PEConfig.Json.HomePage}:{webPort}/" + "phpmyadmin";
+            string url = webPort == 80 ? "http://" + Config.PEConfig.Json.HomePage + "/" + AliasConst.PhpMyAdmin : $"http://{Config.PEConfig.Json.HomePage}:{webPort}/" + AliasConst.PhpMyAdmin;
             PETool.OpenUrl(url);
         }
 
@@ -142,45 +142,45 @@ namespace phpEnv.UserControls.MainWindow
 
         private void StartApache(object sender, RoutedEventArgs e)
         {
-            SingleServerControl.Start("Apache", "httpd", PathConst.ApacheExePath);
+            SingleServerControl.Start("Apache", AliasConst.ApacheProcessName, PathConst.ApacheExePath);
         }
 
         private void StopApache(object sender, RoutedEventArgs e)
         {
-            SingleServerControl.Stop("Apache", "httpd");
+            SingleServerControl.Stop("Apache", AliasConst.ApacheProcessName);
         }
 
         private void StartNginx(object sender, RoutedEventArgs e)
         {
             // Nginx is the only server here started with extra command-line arguments.
-            SingleServerControl.Start("Nginx", "nginx", PathConst.NginxExePath, ServerCommand.GetNginxArgs());
+            SingleServerControl.Start("Nginx", AliasConst.NginxProcessName, PathConst.NginxExePath, ServerCommand.GetNginxArgs());
         }
 
         private void StopNginx(object sender, RoutedEventArgs e)
         {
-            SingleServerControl.Stop("Nginx", "nginx");
+            SingleServerControl.Stop("Nginx", AliasConst.NginxProcessName);
         }
 
         private void StartFPM(object sender, RoutedEventArgs e)
         {
-            SingleServerControl.Start("FPM", "php-fpm", PathConst.FpmExePath);
+            SingleServerControl.Start("FPM", AliasConst.FpmProcessName, PathConst.FpmExePath);
         }
 
         private void StopFPM(object sender, RoutedEventArgs e)
         {
-            SingleServerControl.Stop("FPM", "php-fpm");
+            SingleServerControl.Stop("FPM", AliasConst.FpmProcessName);
         }
 
         private void StartMySQL(object sender, RoutedEventArgs e)
         {
             // MySQL always starts from the configured default version, not from a per-version menu
             // tag.
-            SingleServerControl.Start("MySQL", "mysqld", MySQL.GetBinFilePath(PEConfig.Json.DefaultMySQL));
+            SingleServerControl.Start("MySQL", AliasConst.MySQLProcessName, MySQL.GetBinFilePath(PEConfig.Json.DefaultMySQL));
         }
 
         private void StopMySQL(object sender, RoutedEventArgs e)
         {
-            SingleServerControl.Stop("MySQL", "mysqld");
+            SingleServerControl.Stop("MySQL", AliasConst.MySQLProcessName);
         }
 
         private void OpenPHPConf(object sender, RoutedEventArgs e)
@@ -276,7 +276,7 @@ namespace phpEnv.UserControls.MainWindow
 
         private void EditHosts(object sender, RoutedEventArgs e)
         {
-            PETool.OpenText(@"C:\Windows\System32\drivers\etc\hosts", true);
+            PETool.OpenText(PathConst.HostsPath, true);
         }
 
         private void TcpProcessList(object sender, RoutedEventArgs e)
