@@ -21,7 +21,7 @@ public class WebsiteTests
 
     private static WebServerConf Conf(string domain, int port = 8081, string phpVersion = "7.4")
     {
-        return new WebServerConf { Domian = domain, ExtraDomain = "www." + domain, Path = "/env/www/" + domain, Port = port, PHPVersion = phpVersion };
+        return new WebServerConf { Domain = domain, ExtraDomain = "www." + domain, Path = "/env/www/" + domain, Port = port, PHPVersion = phpVersion };
     }
 
     private static bool Add(string server, WebServerConf conf, out string msg)

@@ -101,13 +101,13 @@ public partial class AddWebsite : HandyControl.Controls.Window
     /// <param name="e"></param>
     private void Add_Click(object sender, RoutedEventArgs e)
     {
-        var domian = WebsiteDomain.Text.Trim();
+        var domain = WebsiteDomain.Text.Trim();
         var path = WebsitePath.Text.Trim();
         var port = WebsitePort.Text.Trim();
         // SelectedValue is null when the configured default PHP matches no entry, and then the
         // PHP version has to be chosen.
         var phpVersion = PHPComboBox.SelectedValue?.ToString();
-        if (string.IsNullOrEmpty(domian) || string.IsNullOrEmpty(path) || string.IsNullOrEmpty(port) || string.IsNullOrEmpty(phpVersion))
+        if (string.IsNullOrEmpty(domain) || string.IsNullOrEmpty(path) || string.IsNullOrEmpty(port) || string.IsNullOrEmpty(phpVersion))
         {
             MessageBox.Error("添加失败，域名、目录、端口、PHP版本必填！");
             return;
@@ -119,7 +119,7 @@ public partial class AddWebsite : HandyControl.Controls.Window
         }
         // Duplicate check only covers the list of the current server type; the same domain may
         // exist under the other server.
-        if (IsExist(domian))
+        if (IsExist(domain))
         {
             MessageBox.Error($"添加失败，域名在{serverType}站点列表里重复！");
             return;
@@ -137,7 +137,7 @@ public partial class AddWebsite : HandyControl.Controls.Window
         }
         var entity = new WebServerConf()
         {
-            Domian = domian,
+            Domain = domain,
             Path = path,
             Port = portNumber,
             PHPVersion = phpVersion,
@@ -174,7 +174,7 @@ public partial class AddWebsite : HandyControl.Controls.Window
         // Closing first runs Window_Closing, which refreshes the manage window before hosts are
         // written and the servers restart.
         this.Close();
-        PEApp.AutoWriteHosts(entity.Domian);
+        PEApp.AutoWriteHosts(entity.Domain);
         PEApp.AutoRestartAsync();
     }
 
@@ -202,18 +202,18 @@ public partial class AddWebsite : HandyControl.Controls.Window
     /// <summary>
     /// 检查域名是否已存在
     /// </summary>
-    /// <param name="domian"></param>
+    /// <param name="domain"></param>
     /// <returns></returns>
-    bool IsExist(string domian)
+    bool IsExist(string domain)
     {
         bool exist = false;
         switch (serverType)
         {
         case ServerTypeEnum.Apache:
-            exist = ApacheWebsite.IsExist(domian);
+            exist = ApacheWebsite.IsExist(domain);
             break;
         case ServerTypeEnum.Nginx:
-            exist = NginxWebsite.IsExist(domian);
+            exist = NginxWebsite.IsExist(domain);
             break;
         }
         return exist;

@@ -144,14 +144,14 @@ namespace phpEnv.Windows
                 var webServers = new List<WebServerConf>();
                 foreach (var confFile in confFiles)
                 {
-                    var domian = Path.GetFileNameWithoutExtension(confFile);
-                    if (string.IsNullOrWhiteSpace(keyword) || domian.Contains(keyword))
+                    var domain = Path.GetFileNameWithoutExtension(confFile);
+                    if (string.IsNullOrWhiteSpace(keyword) || domain.Contains(keyword))
                     {
                         var webServer = new WebServerConf()
                         {
-                            Domian = domian,
+                            Domain = domain,
                         };
-                        var webSite = new ApacheWebsite(webServer.Domian);
+                        var webSite = new ApacheWebsite(webServer.Domain);
                         var tmpPort = webSite.GetPort();
                         // A site whose config gives no port falls back to the global Apache port
                         // setting.
@@ -183,14 +183,14 @@ namespace phpEnv.Windows
                 var webServers = new List<WebServerConf>();
                 foreach (var confFile in confFiles)
                 {
-                    var domian = Path.GetFileNameWithoutExtension(confFile);
-                    if (string.IsNullOrWhiteSpace(keyword) || domian.Contains(keyword))
+                    var domain = Path.GetFileNameWithoutExtension(confFile);
+                    if (string.IsNullOrWhiteSpace(keyword) || domain.Contains(keyword))
                     {
                         var webServer = new WebServerConf()
                         {
-                            Domian = domian,
+                            Domain = domain,
                         };
-                        var webSite = new NginxWebsite(webServer.Domian);
+                        var webSite = new NginxWebsite(webServer.Domain);
                         var tmpPort = webSite.GetPort();
                         webServer.Port = tmpPort.HasValue ? tmpPort.Value : Config.PEConfig.Json.NginxPort;
                         webServer.Path = webSite.GetPath();
@@ -239,7 +239,7 @@ namespace phpEnv.Windows
             var data = (WebServerConf)WebDataGrid.SelectedItem;
             // serverName is captured at right-click time, and the menu handlers use it to build
             // config, log and URL paths.
-            serverName = data.Domian;
+            serverName = data.Domain;
             var contentMenu = (ContextMenu)FindResource("WebsiteManageMenu");
             contentMenu.IsOpen = true;
         }
@@ -291,7 +291,7 @@ namespace phpEnv.Windows
             var data = (WebServerConf)WebDataGrid.SelectedItem;
             // Delete uses the current selection and overwrites serverName, so later menu actions
             // use the same site.
-            serverName = data.Domian;
+            serverName = data.Domain;
             if (Library.MessageBox.Ask("确定要删除" + serverName + "吗？") == MessageBoxResult.OK)
             {
                 var res = false;
@@ -417,7 +417,7 @@ namespace phpEnv.Windows
 
         private void SearchBar_SearchStarted(object sender, HandyControl.Data.FunctionEventArgs<string> e)
         {
-            WebDataGrid.ItemsSource = GetWebServers(this.ServerType, SearchBarDomian.Text);
+            WebDataGrid.ItemsSource = GetWebServers(this.ServerType, SearchBarDomain.Text);
         }
 
         private void OpenCmdOrTerminal(object sender, RoutedEventArgs e)

@@ -37,7 +37,7 @@ namespace phpEnvCore.Library
                 """;
             var text = $$"""
                 <VirtualHost *:{{conf.Port}}>
-                	ServerName {{conf.Domian}}
+                	ServerName {{conf.Domain}}
                 	ServerAlias {{GetServerNames(conf)}}
                 	DocumentRoot "{{conf.Path}}"
                 	<Directory "{{conf.Path}}">
@@ -52,12 +52,12 @@ namespace phpEnvCore.Library
                 	#HTTP_TO_HTTPS_START
                 	#HTTP_TO_HTTPS_END
 
-                {{php}}	ErrorLog "logs/{{conf.Domian}}.error.log"
-                	CustomLog "logs/{{conf.Domian}}.access.log" common
+                {{php}}	ErrorLog "logs/{{conf.Domain}}.error.log"
+                	CustomLog "logs/{{conf.Domain}}.access.log" common
                 </VirtualHost>
 
                 """;
-            if (!AddFile(GetConfPath(conf.Domian), text, out msg))
+            if (!AddFile(GetConfPath(conf.Domain), text, out msg))
             {
                 return false;
             }

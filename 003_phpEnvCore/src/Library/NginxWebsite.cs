@@ -33,12 +33,12 @@ namespace phpEnvCore.Library
                 	#HTTP_TO_HTTPS_START
                 	#HTTP_TO_HTTPS_END
 
-                {{php}}	access_log logs/{{conf.Domian}}.access.log;
-                	error_log logs/{{conf.Domian}}.error.log;
+                {{php}}	access_log logs/{{conf.Domain}}.access.log;
+                	error_log logs/{{conf.Domain}}.error.log;
                 }
 
                 """;
-            return AddFile(GetConfPath(conf.Domian), text, out msg);
+            return AddFile(GetConfPath(conf.Domain), text, out msg);
         }
 
         public static bool IsExist(string domain)

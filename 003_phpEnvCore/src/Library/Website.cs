@@ -57,7 +57,7 @@ namespace phpEnvCore.Library
         /// </summary>
         protected static string GetServerNames(Data.Entity.WebServerConf conf)
         {
-            return $"{conf.Domian} {conf.ExtraDomain}".Trim();
+            return $"{conf.Domain} {conf.ExtraDomain}".Trim();
         }
 
         protected static bool AddFile(string confPath, string text, out string msg)

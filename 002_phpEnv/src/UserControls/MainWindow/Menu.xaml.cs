@@ -233,11 +233,11 @@ namespace phpEnv.UserControls.MainWindow
             PETool.OpenText(PathConst.ApacheLogsPath + "error.log");
         }
 
-        private void OpenNingxAccessLog(object sender, RoutedEventArgs e)
+        private void OpenNginxAccessLog(object sender, RoutedEventArgs e)
         {
             PETool.OpenText(PathConst.NginxLogsPath + "access.log");
         }
-        private void OpenNingxErrorLog(object sender, RoutedEventArgs e)
+        private void OpenNginxErrorLog(object sender, RoutedEventArgs e)
         {
             PETool.OpenText(PathConst.NginxLogsPath + "error.log");
         }

@@ -8,7 +8,7 @@ namespace phpEnvCore.Data.Entity
         /// <summary>
         /// 域名
         /// </summary>
-        public string Domian { get; set; }
+        public string Domain { get; set; }
 
         /// <summary>
         /// 附加域名，以空格分隔
