@@ -299,7 +299,7 @@ namespace phpEnv
         private static IntPtr GetWindowHandle(int pid, out string mainWindowTitle)
         {
             IntPtr _hwnd = IntPtr.Zero;
-            string mainWindowTitle1 = "";
+            string title = "";
             EnumWindowsProc ewp = new EnumWindowsProc(
                 delegate (IntPtr hWnd, int lParam)
                 {
@@ -324,7 +324,7 @@ namespace phpEnv
                             if (new List<string> { "phpEnv", "phpEnv（管理员）" }.Contains(strTitle) && strClass.StartsWith("HwndWrapper") && IsApplicationWindow(hWnd))
                             {
                                 _hwnd = hWnd;
-                                mainWindowTitle1 = strTitle;
+                                title = strTitle;
                                 // Returning false stops the enumeration at the first match.
                                 return false;
                             }
@@ -335,7 +335,7 @@ namespace phpEnv
                 }
             );
             EnumDesktopWindows(IntPtr.Zero, ewp, 0);
-            mainWindowTitle = mainWindowTitle1;
+            mainWindowTitle = title;
             return _hwnd;
         }
 

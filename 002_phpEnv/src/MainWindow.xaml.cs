@@ -8,10 +8,8 @@ using phpEnv.Windows;
 using phpEnvCore.Library;
 using System;
 using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Media;
 using Window = HandyControl.Controls.Window;
 using MessageBox = phpEnv.Library.MessageBox;
 
@@ -193,16 +191,16 @@ namespace phpEnv
             {
                 //初始化文件或目录路径
                 string initFilename = Path.Join(initPath, filename);
-                string filename2 = Path.Join(AppConst.ProjectPath, filename);
+                string projectFilename = Path.Join(AppConst.ProjectPath, filename);
 
                 //如果初始化文件或目录存在，并且目录文件或目录不存在，则移动该文件或目录
                 if (Directory.Exists(initFilename))
                 {
-                    if (!Directory.Exists(filename2))
+                    if (!Directory.Exists(projectFilename))
                     {
                         // The move happens only when nothing exists at the target, so existing
                         // user folders are never overwritten.
-                        Directory.Move(initFilename, filename2);
+                        Directory.Move(initFilename, projectFilename);
                     }
                     else
                     {
@@ -237,7 +235,7 @@ namespace phpEnv
 
             Notify.Visibility = Visibility.Visible;
             Notify.Text = "phpEnv";
-            Notify.Icon = new ImageSource[] { new System.Windows.Media.Imaging.BitmapImage(iconUri) }.FirstOrDefault();
+            Notify.Icon = new System.Windows.Media.Imaging.BitmapImage(iconUri);
             Notify.ContextMenu = (System.Windows.Controls.ContextMenu)FindResource("NotifyIconMenu");
             Notify.Click += Notify_Click;
 
@@ -348,7 +346,7 @@ namespace phpEnv
         /// <param name="e"></param>
         private void Settings_Click(object sender, RoutedEventArgs e)
         {
-            var window = (System.Windows.Window)Setting.GetInstance();
+            var window = Setting.GetInstance();
             window.Show();
             window.WindowState = WindowState.Normal;
             window.Activate();

@@ -11,11 +11,6 @@ namespace phpEnv.Config
     /// </summary>
     class PEConfig
     {
-        public PEConfig()
-        {
-
-        }
-
         /// <summary>
         /// 自定义应用程序配置文件实体属性
         /// </summary>

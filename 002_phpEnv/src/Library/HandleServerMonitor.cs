@@ -102,32 +102,32 @@ namespace phpEnv.Library
 
             // Web console error output is checked before the MySQL output. The first non-empty one
             // ends the monitor.
-            string outText = WebConsole.Error;
-            if (!string.IsNullOrEmpty(outText))
+            string webOutText = WebConsole.Error;
+            if (!string.IsNullOrEmpty(webOutText))
             {
                 Stop();
                 // This marker text is matched literally and gives a retry hint instead of the raw
                 // output.
-                if (outText.Contains("句柄无效"))
+                if (webOutText.Contains("句柄无效"))
                 {
                     NotifyMessage.Warning("命令行输出“句柄无效”！" + Environment.NewLine + "请尝试重新启动服务！");
                     return;
                 }
-                MessageBox.Error(outText);
+                MessageBox.Error(webOutText);
                 return;
             }
-            string outText2 = MySQLConsole.Error;
+            string mySQLOutText = MySQLConsole.Error;
             // MySQL writes informational "[Note]" lines to its error stream, so those do not count
             // as a failure here.
-            if (!string.IsNullOrEmpty(outText2) && !outText2.Contains("[Note]"))
+            if (!string.IsNullOrEmpty(mySQLOutText) && !mySQLOutText.Contains("[Note]"))
             {
                 Stop();
-                if (outText2.Contains("句柄无效"))
+                if (mySQLOutText.Contains("句柄无效"))
                 {
                     NotifyMessage.Warning("命令行输出“句柄无效”！" + Environment.NewLine + "请尝试重新启动服务！");
                     return;
                 }
-                MessageBox.Error(outText2);
+                MessageBox.Error(mySQLOutText);
                 return;
             }
             // If either service is not yet started, the method waits for the next tick. Success

@@ -77,14 +77,14 @@ namespace phpEnv.Library
         /// <summary>
         /// 开机自动启动
         /// </summary>
-        /// <param name="isAtuo"></param>
-        public static void SoftPowerBoot(bool isAtuo)
+        /// <param name="isAuto"></param>
+        public static void SoftPowerBoot(bool isAuto)
         {
             string startupPath = AppConst.ShortcutStartupPath;
 
             // Enabling writes a shortcut into the startup location, and disabling deletes it;
             // File.Delete does not throw when the file is already gone.
-            if (isAtuo)
+            if (isAuto)
             {
                 CreateShortcut(startupPath);
             }
@@ -213,7 +213,7 @@ namespace phpEnv.Library
             }
         }
 
-        public static void AutoWriteHosts(string domian)
+        public static void AutoWriteHosts(string domain)
         {
             // Without elevation the hosts file cannot be written, so the method returns quietly
             // instead of reporting a failure.
@@ -223,14 +223,13 @@ namespace phpEnv.Library
             }
             if (PEConfig.Json.AutoWriteHosts)
             {
-                bool b = PETool.WriteOneHosts(domian, out string err);
-                if (b)
+                if (PETool.WriteOneHosts(domain, out string err))
                 {
-                    NotifyMessage.Success(domian + "，" + Lang.WriteHostsSuccess);
+                    NotifyMessage.Success(domain + "，" + Lang.WriteHostsSuccess);
                 }
                 else
                 {
-                    MessageBox.Error($"{domian}，{Lang.WriteHostsFail}，{err}");
+                    MessageBox.Error($"{domain}，{Lang.WriteHostsFail}，{err}");
                 }
             }
         }

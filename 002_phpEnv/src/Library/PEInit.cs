@@ -98,8 +98,8 @@ namespace phpEnv.Library
                 // Only a quoted Define PHPENV_PATH value is replaced; an unquoted or empty value
                 // does not match and is kept.
                 string replacementRegex = "Define\\s+PHPENV_PATH\\s+\"[^\"]+\"";
-                string relpacement = "Define PHPENV_PATH \"" + AppConst.ProjectSlashPath + "\"";
-                string result = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, relpacement);
+                string replacement = "Define PHPENV_PATH \"" + AppConst.ProjectSlashPath + "\"";
+                string result = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, replacement);
                 File.WriteAllText(PathConst.ApacheHttpdConfPath, result);
 
                 // The localhost step runs inside the same try, so its thrown error is shown as an
@@ -118,7 +118,7 @@ namespace phpEnv.Library
         private static void InitApacheLocalhostPath()
         {
             // A missing localhost config is a silent no-op rather than an error.
-            string path = PathConst.ApacheLocalhostPath ?? "";
+            string path = PathConst.ApacheLocalhostPath;
             if (!File.Exists(path))
             {
                 return;
@@ -126,12 +126,12 @@ namespace phpEnv.Library
             string content = File.ReadAllText(path);
 
             string replacementRegex = "DocumentRoot\\s+\"[^\"]+\"";
-            string relpacement = "DocumentRoot \"" + PathConst.LocalhostPath + "\"";
-            content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, relpacement);
+            string replacement = "DocumentRoot \"" + PathConst.LocalhostPath + "\"";
+            content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, replacement);
 
-            string replacementRegex2 = "<Directory\\s+\"[^\"]+\">";
-            string relpacement2 = "<Directory \"" + PathConst.LocalhostPath + "\">";
-            content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex2, relpacement2);
+            string directoryRegex = "<Directory\\s+\"[^\"]+\">";
+            string directoryReplacement = "<Directory \"" + PathConst.LocalhostPath + "\">";
+            content = System.Text.RegularExpressions.Regex.Replace(content, directoryRegex, directoryReplacement);
 
             File.WriteAllText(path, content);
 
@@ -159,8 +159,8 @@ namespace phpEnv.Library
                 // Every root directive in nginx.conf is set to the same html folder, for example
                 // C:/env/nginx/html/. NginxPath is assumed to end in a separator.
                 string replacementRegex = "root\\s+\\S+\\s*;";
-                string relpacement = $"root {PathConst.NginxPath.Replace("\\", "/")}html/;";
-                string result = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, relpacement);
+                string replacement = $"root {PathConst.NginxPath.Replace("\\", "/")}html/;";
+                string result = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, replacement);
                 File.WriteAllText(PathConst.NginxConfFilePath, result);
 
                 InitNginxLocalhostPath();
@@ -177,18 +177,18 @@ namespace phpEnv.Library
         /// </summary>
         private static void InitNginxLocalhostPath()
         {
-            string path = PathConst.NginxLocalhostPath ?? "";
+            string path = PathConst.NginxLocalhostPath;
             if (!File.Exists(path))
             {
                 return;
             }
             string content = File.ReadAllText(path);
             string replacementRegex = "root\\s+\\S+\\s*;";
-            string relpacement = $"root {PathConst.LocalhostPath};";
+            string replacement = $"root {PathConst.LocalhostPath};";
             System.Text.RegularExpressions.Regex regex = new System.Text.RegularExpressions.Regex(replacementRegex);
             // Only the first root directive is replaced, so later server blocks keep their own
             // roots.
-            content = regex.Replace(content, relpacement, 1);
+            content = regex.Replace(content, replacement, 1);
             File.WriteAllText(path, content);
 
             bool result = NginxWebsite.SetPhpMyAdmin("localhost", true, out string err);
@@ -205,8 +205,8 @@ namespace phpEnv.Library
         {
             string content = File.ReadAllText(PathConst.NginxPhpMyAdminPath);
             string replacementRegex = "root\\s+\\S+\\s*;";
-            string relpacement = $"root {AppConst.ProjectSlashPath}tools/;";
-            string result = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, relpacement);
+            string replacement = $"root {AppConst.ProjectSlashPath}tools/;";
+            string result = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, replacement);
             File.WriteAllText(PathConst.NginxPhpMyAdminPath, result);
         }
 
@@ -244,15 +244,15 @@ namespace phpEnv.Library
 
                 // 上传
                 string replacementRegex = "(?<=\\n);?.?upload_tmp_dir\\s*=.*";
-                string relpacement = "upload_tmp_dir = \"" + AppConst.ProjectSlashPath + "temp/php/\"";
-                content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, relpacement);
+                string replacement = "upload_tmp_dir = \"" + AppConst.ProjectSlashPath + "temp/php/\"";
+                content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, replacement);
 
                 // session.save_path
-                string replacementRegex2 = "(?<=\\n);?.?session.save_path\\s*=.*";
+                string sessionPathRegex = "(?<=\\n);?.?session.save_path\\s*=.*";
                 // The dot in the pattern is unescaped and matches any character, and ".*" runs to
                 // the end of the line. Both settings point at the same temp/php/ folder.
-                string relpacemen2 = "session.save_path = \"" + AppConst.ProjectSlashPath + "temp/php/\"";
-                content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex2, relpacemen2);
+                string sessionPathReplacement = "session.save_path = \"" + AppConst.ProjectSlashPath + "temp/php/\"";
+                content = System.Text.RegularExpressions.Regex.Replace(content, sessionPathRegex, sessionPathReplacement);
 
                 File.WriteAllText(path, content);
             }
@@ -295,8 +295,8 @@ namespace phpEnv.Library
                 string replacementRegex = "log-error\\s*=\\s*\".*?\"";
                 // The path uses forward slashes, for example
                 // C:/env/mysql/mysql-8.0/logs/mysql.log.
-                string relpacement = "log-error=\"" + PathConst.MySQLPath.Replace("\\", "/") + dirName + "/logs/mysql.log" + "\"";
-                content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, relpacement);
+                string replacement = "log-error=\"" + PathConst.MySQLPath.Replace("\\", "/") + dirName + "/logs/mysql.log" + "\"";
+                content = System.Text.RegularExpressions.Regex.Replace(content, replacementRegex, replacement);
                 File.WriteAllText(path, content);
             }
             catch (Exception ex)
@@ -338,10 +338,10 @@ namespace phpEnv.Library
 
             try
             {
-                string arg1 = "--defaults-file=" + MySQL.GetConfFilePath(version);
-                string arg2 = "--initialize";
+                string defaultsFileArg = "--defaults-file=" + MySQL.GetConfFilePath(version);
+                string initializeArg = "--initialize";
                 Command commandManager = new Command();
-                string args = $"{arg1} {arg2}";
+                string args = $"{defaultsFileArg} {initializeArg}";
                 // The output is discarded; success is not checked here, only exceptions are
                 // reported.
                 _ = await commandManager.ExecFileAsync(MySQL.GetBinFilePath(version), args, MySQL.GetPath(version));

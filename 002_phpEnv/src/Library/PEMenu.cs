@@ -129,7 +129,7 @@ namespace phpEnv.Library
                 // throw.
                 MenuItem item = (MenuItem)parent.Items[i];
 
-                if ((((HeaderedItemsControl)item).Header).ToString() == software.Name)
+                if (item.Header.ToString() == software.Name)
                 {
                     parent.Items.Remove(item);
                 }
@@ -143,7 +143,7 @@ namespace phpEnv.Library
         /// <returns></returns>
         public static bool IsAddCustomMenu(SoftwareEntity software)
         {
-            if (!PESoftware.IsInStall(software))
+            if (!PESoftware.IsInstalled(software))
             {
                 return false;
             }

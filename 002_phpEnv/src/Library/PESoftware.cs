@@ -10,15 +10,15 @@ namespace phpEnv.Library
     class PESoftware
     {
         /// <summary>
-        /// No existence check is made, unlike GetImageSource2; a missing icon fails when the image
-        /// loads.
+        /// No existence check is made, unlike GetImageSourceIfExists; a missing icon fails when the
+        /// image loads.
         /// </summary>
         public static BitmapImage GetImageSource(string iconName)
         {
             return new BitmapImage(new Uri(PathConst.SoftwareIconPath + iconName));
         }
 
-        public static BitmapFrame? GetImageSource2(string iconName)
+        public static BitmapFrame? GetImageSourceIfExists(string iconName)
         {
             string path = PathConst.SoftwareIconPath + iconName;
             if (!File.Exists(path))
@@ -34,7 +34,7 @@ namespace phpEnv.Library
         /// </summary>
         /// <param name="software"></param>
         /// <returns></returns>
-        public static bool IsInStall(SoftwareEntity software)
+        public static bool IsInstalled(SoftwareEntity software)
         {
             if (Directory.Exists(GetSoftwarePath(software)))
             {

@@ -339,11 +339,11 @@ namespace phpEnv.Library
                 var content = File.ReadAllText(PathConst.HostsPath);
                 // Dots are escaped so the name matches literally. Other regex characters in
                 // serverName are not escaped.
-                var serverName2 = serverName.Replace(".", "\\.");
+                var escapedServerName = serverName.Replace(".", "\\.");
                 // Matches any existing "IP name" entry for this host, along with the newline
                 // before it. The name must end at whitespace or the end, so "a.test" leaves
                 // "a.test.com" alone.
-                var preg = @$"({Environment.NewLine})?[\d\.]+\s+{serverName2}(?!\S)";
+                var preg = @$"({Environment.NewLine})?[\d\.]+\s+{escapedServerName}(?!\S)";
 
                 //移除
                 var result = Regex.Replace(content, preg, string.Empty);
@@ -422,7 +422,7 @@ namespace phpEnv.Library
                 return null;
             }
 
-            var pathList2 = new List<string>();
+            var keptPathList = new List<string>();
 
             foreach (var path in pathList)
             {
@@ -430,10 +430,10 @@ namespace phpEnv.Library
                 // path anywhere is dropped.
                 if (path.Contains(AppConst.ProjectPath) == false)
                 {
-                    pathList2.Add(path);
+                    keptPathList.Add(path);
                 }
             }
-            return pathList2;
+            return keptPathList;
         }
         #endregion
 

@@ -16,13 +16,13 @@ namespace phpEnv.Library
         {
             try
             {
-                using var rl = registryKey.OpenSubKey(name);
+                using var subKey = registryKey.OpenSubKey(name);
 
                 // Closes the key that was passed in, even on failure. Callers cannot use
                 // registryKey after this call.
                 registryKey.Close();
 
-                if (rl != null)
+                if (subKey != null)
                 {
                     return true;
                 }

@@ -97,8 +97,8 @@ namespace phpEnv.Library
         {
             try
             {
-                var pss = Process.GetProcessesByName(processName);
-                foreach (Process p in pss)
+                var processes = Process.GetProcessesByName(processName);
+                foreach (Process p in processes)
                 {
                     // Reading MainModule can throw for processes we cannot access; such a process
                     // is skipped.

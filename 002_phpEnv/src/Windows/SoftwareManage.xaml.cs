@@ -68,8 +68,8 @@ public partial class SoftwareManage : HandyControl.Controls.Window
                 .ToList();
             foreach (var software in softwares)
             {
-                software.ImageSource = PESoftware.GetImageSource2(software.Icon);
-                software.IsInstalled = PESoftware.IsInStall(software);
+                software.ImageSource = PESoftware.GetImageSourceIfExists(software.Icon);
+                software.IsInstalled = PESoftware.IsInstalled(software);
             }
             SoftwareList.ItemsSource = softwares;
         }

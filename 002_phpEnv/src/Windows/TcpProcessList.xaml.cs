@@ -36,9 +36,9 @@ namespace phpEnv.Windows
             // window; a second Loaded would add duplicate column names and throw.
             dataTable.Columns.Add("Icon", typeof(ImageSource));
             dataTable.Columns.Add("Name");
-            dataTable.Columns.Add("PID", System.Type.GetType("System.Int32"));
+            dataTable.Columns.Add("PID", typeof(int));
             dataTable.Columns.Add("Address");
-            dataTable.Columns.Add("Port", System.Type.GetType("System.Int32"));
+            dataTable.Columns.Add("Port", typeof(int));
             dataTable.Columns.Add("State");
             dataTable.Columns.Add("Path");
             // The mask stays up until GetAllTcp hides it on the dispatcher, on both the success
@@ -74,8 +74,7 @@ namespace phpEnv.Windows
                 var tcpRows = NetworkExtend.GetAllTcpConnections();
                 foreach (var tcpRow in tcpRows)
                 {
-                    var pTcpRow = tcpRow;
-                    var pid = pTcpRow.owningPid;
+                    var pid = tcpRow.owningPid;
                     var newRow = dataTable.NewRow();
                     System.Drawing.Icon? ico = null;
                     ImageSource? image = null;
@@ -102,9 +101,9 @@ namespace phpEnv.Windows
                     {
                         newRow["Name"] = processName;
                         newRow["PID"] = pid;
-                        newRow["Address"] = pTcpRow.LocalAddress.ToString();
-                        newRow["Port"] = pTcpRow.LocalPort;
-                        newRow["State"] = pTcpRow.state.ToString();
+                        newRow["Address"] = tcpRow.LocalAddress.ToString();
+                        newRow["Port"] = tcpRow.LocalPort;
+                        newRow["State"] = tcpRow.state.ToString();
                         // The path is looked up a second time here rather than reusing the earlier
                         // value.
                         newRow["Path"] = ProcessExtend.GetProcessPathByPID(pid);
@@ -203,10 +202,10 @@ namespace phpEnv.Windows
                     NotifyMessage.Warning($"“{name}”系统进程不能被杀死！");
                     return;
                 }
-                using var pro = System.Diagnostics.Process.GetProcessById(pid);
+                using var process = System.Diagnostics.Process.GetProcessById(pid);
                 // The grid is not refreshed after a kill; the row stays until the user presses
                 // refresh.
-                pro.Kill();
+                process.Kill();
             }
             catch (System.Exception ex)
             {
